@@ -89,8 +89,7 @@ public class BlindMemoryButton : Button
         IBlindMemorySpeech bms = BlindMemorySpeechFactory.Create();
 
         bms.SpeakBegin();
-        // The button Name is the position string; it needs at least two characters, as both are
-        // spoken.
+        // The button Name is the position string.
         bms.SpeakCardNoAndPosString(engine.getCardNo(), this.Name);
 
         if (engine.canBeChosen(this.Name))

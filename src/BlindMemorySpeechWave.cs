@@ -232,8 +232,8 @@ public class BlindMemorySpeechWave : IBlindMemorySpeech
 
         string cardNoStr = Convert.ToString(cardNo);
         
-        string[] filenamesToPlay = new string[] { filenameCardNo, LetterToWaveFile(posStr[0]), LetterToWaveFile(posStr[1]) };       
-        PlaySpeechWaveFiles(filenamesToPlay);
+        PlaySpeechWaveFile(filenameCardNo);
+        SpeakPosString(posStr);
     }
 
     private void PlaySpeechWaveFile(string filename)
