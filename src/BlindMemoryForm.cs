@@ -363,9 +363,9 @@ public class BlindMemoryForm : Form, IBlindMemoryUI {
 		setupControls ();
 		setupSize ();
 		if (hasTextBoxFocus) {
-			this.ActiveControl = textBox;
+			textBox.Focus ();
 		} else {
-			this.ActiveControl = buttons[0, 0];
+			buttons[0, 0].Focus ();
 		}
 	}
 
