@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -196,11 +197,11 @@ public class GameTests {
 		using (Harness h = new Harness ()) {
 			h.Heard ();
 			MenuItem menu = h.Menu ("&Speech output", null);
+			Action popup = () => typeof (MenuItem).GetMethod ("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke (menu, new object[] { EventArgs.Empty });
 			h.Press (Keys.Control | Keys.D);
 			Assert.False (Settings.GetSpeechOutput ());
 			Assert.IsType<BlindMemorySpeechDummy> (BlindMemorySpeechFactory.Create ());
-			menu.PerformSelect ();
-			typeof (MenuItem).GetMethod ("OnPopup", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke (menu, new object[] { EventArgs.Empty });
+			popup ();
 			Assert.False (h.Menu ("&Speech output", "&Activate").Checked);
 			Assert.True (h.Menu ("&Speech output", "&Deactivate").Checked);
 			h.Click ("A2");
@@ -208,7 +209,7 @@ public class GameTests {
 
 			h.Press (Keys.Control | Keys.A);
 			Assert.True (Settings.GetSpeechOutput ());
-			typeof (MenuItem).GetMethod ("OnPopup", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke (menu, new object[] { EventArgs.Empty });
+			popup ();
 			Assert.True (h.Menu ("&Speech output", "&Activate").Checked);
 			Assert.False (h.Menu ("&Speech output", "&Deactivate").Checked);
 			h.Click ("A2");
@@ -247,7 +248,7 @@ public class GameTests {
 			timer.Tick += delegate {
 				timer.Stop ();
 				Form box = Application.OpenForms.Cast<Form> ().Single (f => f != h.Form);
-				shown = box.Text + ": " + box.GetType ().GetField ("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue (box);
+				shown = box.Text + ": " + box.GetType ().GetField ("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue (box);
 				box.Close ();
 			};
 			timer.Start ();
