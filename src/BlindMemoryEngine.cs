@@ -72,14 +72,14 @@ public class BlindMemoryEngine {
 		}
 		cardNo = 1;
 		string[] refsArray = getRefsForNewGame ();
-		// Makes twice the list length of random swaps, each between two distinct indices; the i !=
-		// j loop needs at least two sounds to finish.
+		// Makes twice the list length of random swaps, each between two distinct indices; a single
+		// sound has no partner index, so its swap is with itself.
 		for (int n = 0; n < refsArray.Length*2; n++) {
 			int i, j;
 			while (true) {
 				i = random.Next (0, refsArray.Length);
 				j = random.Next (0, refsArray.Length);
-				if (i != j) {
+				if (i != j || refsArray.Length == 1) {
 					break;
 				}
 			}

@@ -358,7 +358,16 @@ public class BlindMemoryForm : Form, IBlindMemoryUI {
 		// Drops focus before the controls are removed, so it never rests on a control that is no
 		// longer on the form.
 		this.ActiveControl = null;
+		Control[] oldControls = new Control[this.Controls.Count];
+		this.Controls.CopyTo (oldControls, 0);
 		this.Controls.Clear ();
+		// Clear does not dispose; the buttons' fonts are their own, so they go too.
+		foreach (BlindMemoryButton button in buttons) {
+			button.Font.Dispose ();
+		}
+		foreach (Control control in oldControls) {
+			control.Dispose ();
+		}
 		engine.setGameParameters (rows, cols, out errorMessage);
 		setupControls ();
 		setupSize ();

@@ -65,7 +65,14 @@ public class BlindMemorySpeechWave : IBlindMemorySpeech
                         VolumeControlHelper.GetInstance().SetVolumeMemoryCard();
                     
                     SoundPlayer player = new SoundPlayer(filename.Substring(1));
-                    player.PlaySync();
+                    try
+                    {
+                        player.PlaySync();
+                    }
+                    catch (Exception e) when (!(e is ThreadAbortException))
+                    {
+                        // A missing or unreadable file is skipped, so the queue still empties.
+                    }
                     // Dequeue happens only after playing, so SpeakWait sees the queue non-empty
                     // until the last file ends.
                     filenames.Dequeue();

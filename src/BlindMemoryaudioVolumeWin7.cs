@@ -29,7 +29,8 @@ public class VolumeControl
 
     public void SetVolume(int volume)
     {
-        waveOutSetVolume(deviceId, volume);
+        // The low 16 bits set the left channel, the high 16 bits the right one.
+        waveOutSetVolume(deviceId, volume | (volume << 16));
     }
 }
 
@@ -67,8 +68,7 @@ public class VolumeControlHelper
     public int GetVolumeMessages()
     {
         int volumeMessages = Settings.GetVolumeMessages();
-        // Maps a percent to 0..65535, e.g. 50 gives 32767; this only fills the low 16 bits, which
-        // winmm uses for the left channel.
+        // Maps a percent to 0..65535, e.g. 50 gives 32767; SetVolume applies it to both channels.
         int volume = volumeMessages * 65535 / 100;
         return volume;
     }

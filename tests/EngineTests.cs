@@ -1,6 +1,8 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using Xunit;
 
 /// <summary>
@@ -48,6 +50,19 @@ public class EngineTests {
 		}
 		Assert.All (field.Cast<BlindMemoryItem> ().GroupBy (item => item.strRef), pair => Assert.Equal (2, pair.Count ()));
 		Assert.False (engine.isGameCompleted ());
+
+		string appData = Environment.GetEnvironmentVariable ("APPDATA");
+		string oneSound = Path.Combine (Path.GetTempPath (), "blindmemory-one-sound");
+		Directory.CreateDirectory (Path.Combine (oneSound, "ZikornShpilBlind", "sounds"));
+		File.Copy (field [0, 0].strRef.Substring (5), Path.Combine (oneSound, "ZikornShpilBlind", "sounds", "1.wav"), true);
+		try {
+			Environment.SetEnvironmentVariable ("APPDATA", oneSound);
+			Task<BlindMemoryEngine> deal = Task.Run (() => Engine (1, 2));
+			Assert.True (deal.Wait (5000));
+			Assert.Equal (deal.Result.getField () [0, 0].strRef, deal.Result.getField () [0, 1].strRef);
+		} finally {
+			Environment.SetEnvironmentVariable ("APPDATA", appData);
+		}
 	}
 
 	[Fact]

@@ -219,15 +219,16 @@ public class GameTests {
 
 	[Fact]
 	public void CtrlF2ToF5SetTheVolumesWithinTheirRange () {
+		Func<int, int> bothChannels = percent => percent * 65535 / 100 | percent * 65535 / 100 << 16;
 		using (Harness h = new Harness (() => { Settings.SetVolumeMessages (95); Settings.SetVolumeMemoryCard (5); })) {
 			h.Heard ();
 			h.Press (Keys.Control | Keys.F2);
 			Assert.Equal ("enter", h.Heard ());
 			Assert.Equal (100, Settings.GetVolumeMessages ());
-			Assert.Equal (65535, Harness.DeviceVolume ());
+			Assert.Equal (bothChannels (100), Harness.DeviceVolume ());
 			h.Press (Keys.Control | Keys.F3);
 			Assert.Equal ("enter", h.Heard ());
-			Assert.Equal (90 * 65535 / 100, Harness.DeviceVolume ());
+			Assert.Equal (bothChannels (90), Harness.DeviceVolume ());
 
 			h.Press (Keys.Control | Keys.F5);
 			Assert.Equal (h.SoundOf ("A1"), h.Heard ());
@@ -235,7 +236,7 @@ public class GameTests {
 			Assert.Equal (0, Harness.DeviceVolume ());
 			h.Press (Keys.Control | Keys.F4);
 			Assert.Equal (h.SoundOf ("A1"), h.Heard ());
-			Assert.Equal (10 * 65535 / 100, Harness.DeviceVolume ());
+			Assert.Equal (bothChannels (10), Harness.DeviceVolume ());
 		}
 	}
 
