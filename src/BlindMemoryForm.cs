@@ -310,7 +310,6 @@ public class BlindMemoryForm : Form, IBlindMemoryUI {
 	}
 
 	public void updateButtons () {
-		BlindMemoryItem[,] field = engine.getField ();
 		for (int row = 0; row < engine.getRows(); row++) {
 			for (int col = 0; col < engine.getCols(); col++) {
 				buttons [row, col].Text = engine.getDisplayText (row, col);

@@ -237,8 +237,6 @@ public class BlindMemorySpeechWave : IBlindMemorySpeech
             filenameCardNo = WaveFilenames.WAVE_CARD2;
         }
 
-        string cardNoStr = Convert.ToString(cardNo);
-        
         PlaySpeechWaveFile(filenameCardNo);
         SpeakPosString(posStr);
     }
