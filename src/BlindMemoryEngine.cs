@@ -190,12 +190,12 @@ public class BlindMemoryEngine {
 		char ch1 = strPos [0];
 		int itemCol;
 		if (ch1>= 'A' && ch1 <= 'Z') {
-			itemCol = System.Convert.ToInt32 (ch1 - 'A');
+			itemCol = ch1 - 'A';
 		} else {
-			itemCol = System.Convert.ToInt32 (ch1 - 'a');
+			itemCol = ch1 - 'a';
 		}
 		char ch2 = strPos [1];
-		int itemRow = rows - System.Convert.ToInt32 (ch2 - '0');
+		int itemRow = rows - (ch2 - '0');
 		return field [itemRow, itemCol];
 	}
 
@@ -269,13 +269,13 @@ public class BlindMemoryEngine {
 			) {
 				int col;
 				if (ch1 >= 'A' && ch1 <= 'Z') {
-					col = System.Convert.ToInt32 (ch1 - 'A');
+					col = ch1 - 'A';
 				} else {
-					col = System.Convert.ToInt32 (ch1 - 'a');
+					col = ch1 - 'a';
 				}
 				// Digit '1' becomes row 0 counted from the bottom, matching the mirroring in
 				// getRef.
-				int row = System.Convert.ToInt32 (ch2 - '0') - 1;
+				int row = (ch2 - '0') - 1;
 				if (col >= 0 && col < cols && row >= 0 && row < rows) {
 					return true;
 				}
